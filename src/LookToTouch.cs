@@ -27,10 +27,7 @@ public class LookToTouch : MonoBehaviour
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit, ray_dist, DetectionLayer))
             {
-                // The target uses the tap's screen x only, with y and z set to 0, not the ray hit
-                // point.
-                Vector3 mousepoint = new Vector3(Input.mousePosition.x, 0, 0);
-                Look(mousepoint);
+                Look(hit.point);
             }
         }
     }

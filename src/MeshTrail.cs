@@ -109,7 +109,7 @@ public class MeshTrail : MonoBehaviour
             leftVertices.AddFirst(new Vertex(leftPosition, trans.position, (leftPosition - trans.position).normalized));
             rightVertices.AddFirst(new Vertex(rightPosition, trans.position, (rightPosition - trans.position).normalized));
 
-            centerPositions.AddLast(trans.position);
+            centerPositions.AddFirst(trans.position);
             addedVertices = true;
         }
 

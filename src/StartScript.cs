@@ -19,6 +19,7 @@ public class StartScript : MonoBehaviour {
 	public GameObject exitPanel;
 	public GameObject playbtn;
 	public GameObject backbtn;
+	public AudioSource HornSound;
 	public static bool exitapp;
 	public static bool backpressed;
 	public static bool isplaybtnclicked=false;
@@ -54,6 +55,7 @@ public class StartScript : MonoBehaviour {
 	}
 
 	public void Horn(){
+		HornSound.Play ();
 	}
 
 	/// <summary>
