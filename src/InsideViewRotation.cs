@@ -17,9 +17,9 @@ public class InsideViewRotation : MonoBehaviour {
             // Clamping the stored total keeps extra drag past the limit from piling up.
             rotx = ClampAngle(rotx, -rot_angle, rot_angle);
 
-            Quaternion localRotationAngel = Quaternion.Euler(transform.localRotation.x, rotx, transform.localRotation.z);
+            Quaternion localRotationAngel = Quaternion.Euler(transform.localRotation.eulerAngles.x, rotx, transform.localRotation.eulerAngles.z);
 
-            transform.rotation = localRotationAngel;
+            transform.localRotation = localRotationAngel;
         }
     }
 

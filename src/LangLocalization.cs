@@ -19,7 +19,7 @@ public class LangLocalization : MonoBehaviour
         {
             case "French": Localize(French); break;
             case "Spanish": Localize(Spanish);  break;
-            case "Chinese": Localize(Chinese);  break;
+            case "Chinese": case "ChineseSimplified": case "ChineseTraditional": Localize(Chinese);  break;
             case "Japanese": Localize(Japanese);  break;
             case "Korean": Localize(Korean); break;
             case "German": Localize(German); break;

@@ -174,6 +174,12 @@ public class StartScreenTests : SceneTest
         Assert.True(fr.LocalLogo.activeSelf && !fr.MainLogo.activeSelf && fr.PlayBtn.activeSelf && fr.PlayBtn.GetComponent<Animator>().enabled);
         Assert.Equal(texts, new[] { fr.LocalLogo, fr.Exittxt, fr.yesbtntxt, fr.nobtntxt }.Select(Text));
 
+        Host.Language = SystemLanguage.ChineseSimplified;
+        var zh = Lang(false);
+        zh.Chinese = texts;
+        Host.Frame();
+        Assert.Equal(texts, new[] { zh.LocalLogo, zh.Exittxt, zh.yesbtntxt, zh.nobtntxt }.Select(Text));
+
         Host.Language = SystemLanguage.English;
         var en = Lang(true);
         Host.Frame();

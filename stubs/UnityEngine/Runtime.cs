@@ -10,7 +10,7 @@ namespace UnityEngine
     public enum SystemLanguage
     {
         English, French, Spanish, Chinese, Japanese, Korean, German, Italian, Portuguese, Danish, Greek,
-        Indonesian, Norwegian, Russian, Swedish, Turkish, Vietnamese
+        Indonesian, Norwegian, Russian, Swedish, Turkish, Vietnamese, ChineseSimplified, ChineseTraditional
     }
 
     public struct Touch
