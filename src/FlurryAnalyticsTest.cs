@@ -30,8 +30,8 @@ public class FlurryAnalyticsTest : MonoBehaviour
 			FlurryAnalytics.Instance().LogEvent("TEST_EVENT_WITH_PARAMS_" + Application.platform.ToString(), _params, false);
 		}
 
-		// This event and the one at 634 use the same name as End Timed Event at 644, which is what
-		// lets that button close them.
+		// This event and the timed one with params use the same name as End Timed Event, which is
+		// what lets that button close them.
 		if(GUI.Button(new Rect(30 + _buttonWidth*2,100,_buttonWidth, _buttonHeight), "Log Timed Event"))
 		{
 			FlurryAnalytics.Instance().LogTimedEvent("TEST_EVENT_TIMED_" + Application.platform.ToString());
