@@ -17,9 +17,7 @@ public class InsideViewRotation : MonoBehaviour {
             // Clamping the stored total keeps extra drag past the limit from piling up.
             rotx = ClampAngle(rotx, -rot_angle, rot_angle);
 
-            Quaternion localRotationAngel = Quaternion.Euler(transform.localRotation.eulerAngles.x, rotx, transform.localRotation.eulerAngles.z);
-
-            transform.localRotation = localRotationAngel;
+            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x, rotx, transform.localRotation.eulerAngles.z);
         }
     }
 

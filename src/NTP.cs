@@ -14,7 +14,6 @@ public class NTP : MonoBehaviour {
 			// 1792. Screen y and depth are kept.
 			float width = Screen.width-((spritetexture.width)*offset/size);
 			Vector3 v3Pos = cam.WorldToScreenPoint( transform.position );
-		Vector3 temp = cam.ScreenToWorldPoint(new Vector3(width, v3Pos.y,v3Pos.z));
-		transform.position = temp;
+		transform.position = cam.ScreenToWorldPoint(new Vector3(width, v3Pos.y,v3Pos.z));
 		}
 	}

@@ -43,7 +43,7 @@ public class StarRotation : MonoBehaviour {
 		rotation=Quaternion.Euler (target_axis * counter);
 		position = rotation * transform.localPosition;
 
-		transform.localPosition=new Vector3(position.x, position.y, position.z);
+		transform.localPosition=position;
 
 	}
 }
