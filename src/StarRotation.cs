@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class StarRotation : MonoBehaviour {
-	float counter;
+	float angleStep;
 	Quaternion rotation;
 	Vector3 position;
 	public enum Axis{forward,back,left,right,top,down};
@@ -36,11 +36,11 @@ public class StarRotation : MonoBehaviour {
 	void Update () {
 
 		// This is the step for this frame, not an accumulated angle.
-		counter = Speed*Time.deltaTime;	
+		angleStep = Speed*Time.deltaTime;	
 
 		// Turns localPosition about the parent's origin. For example, Speed 30 at 60 FPS gives 0.5
 		// degrees per frame.
-		rotation=Quaternion.Euler (target_axis * counter);
+		rotation=Quaternion.Euler (target_axis * angleStep);
 		position = rotation * transform.localPosition;
 
 		transform.localPosition=position;
