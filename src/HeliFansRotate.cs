@@ -11,9 +11,6 @@ public class HeliFansRotate : MonoBehaviour
     [SerializeField]
     public Vector3 _rotSpeed;
 
-    /// <summary>
-    /// Implement the rendering loop. Update describes an update event.
-    /// </summary>
     void Update()
     {
         // rotate the game object
